@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Configuration;
 using System.Runtime.CompilerServices;
 using System.Web;
 using cn.nordatix.util.http;
@@ -11,7 +12,7 @@ namespace QuietRead
 {
     public class Api
     {
-        private static string ServerConfigAddr = "http://203.0.113.10/static/QuietRead/config1.0";
+        private static string ServerConfigAddr = ConfigurationManager.AppSettings["configaddr"];
 
         private static string ServerHostBaseAddr = "http://127.0.0.1:8081/QuietRead";
 

@@ -23,6 +23,7 @@ namespace QuietRead
             AppSetting.Lang = ConfigurationManager.AppSettings["Lang"];
             AppSetting.AppTitle = ConfigurationManager.AppSettings["AppTitle"];
             KillAllOtherApp();
+            new MainWindow();
         }
 
         private void Application_Exit(object sender, ExitEventArgs e)

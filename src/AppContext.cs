@@ -1,6 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
+using System.IO;
+using System.Text;
 using System.Windows.Forms;
+using cn.nordatix.util.cn.nordatix.util.sys;
+using Newtonsoft.Json;
 using QuietRead.Entity;
 
 namespace QuietRead
@@ -19,6 +24,9 @@ namespace QuietRead
         public static ContextSetting contextSetting = null;
 
         public static int ReadPositionMaxCount = 1000;
+
+        public static string HotKeySettingFile = Path.Combine(BookHelper.ProfileDir, "hotkey_setting.json");
+        public static string ContextSettingFile = Path.Combine(BookHelper.ProfileDir, "context_setting.json");
 
         public static void SaveBookData()
         {
@@ -73,6 +81,86 @@ namespace QuietRead
             if (AppContext.ReadPositonList == null)
             {
                 AppContext.ReadPositonList = new List<ReadPositionEntity>();
+            }
+        }
+
+        public static void SaveSetting()
+        {
+            File.WriteAllText(HotKeySettingFile, JsonConvert.SerializeObject(AppContext.hotKeySetting, Formatting.Indented));
+            File.WriteAllText(ContextSettingFile, JsonConvert.SerializeObject(AppContext.contextSetting, Formatting.Indented));
+        }
+
+        /// <summary>
+        /// Without a saved file, hotKeySetting stays null and contextSetting gets the defaults.
+        /// </summary>
+        public static void LoadSetting()
+        {
+            AppContext.hotKeySetting = LoadSettingFile<HotKeySetting>(HotKeySettingFile);
+            AppContext.contextSetting = LoadSettingFile<ContextSetting>(ContextSettingFile);
+            if (AppContext.contextSetting == null)
+            {
+                AppContext.contextSetting = new ContextSetting();
+            }
+        }
+
+        private static T LoadSettingFile<T>(string file)
+        {
+            if (!File.Exists(file))
+            {
+                return default(T);
+            }
+
+            return JsonConvert.DeserializeObject<T>(File.ReadAllText(file, Encoding.UTF8));
+        }
+
+        /// <summary>
+        /// Asks the server for the config, update notice, reward info and licence. Returns true
+        /// only when the licence is accepted; otherwise the reason has been fired as a message or
+        /// a licence prompt.
+        /// </summary>
+        public static Boolean LoadServerData()
+        {
+            try
+            {
+                GetConfigMessage.RspMsg config = Api.GetConfig();
+                AppSetting.HelpUrl = config.HelpUrl;
+                AppSetting.FeedBackUrl = config.FeedBackUrl;
+                AppSetting.RewardUrl = config.RewardUrl;
+                AppSetting.UpdateAppUrl = config.UpdateAppUrl;
+                AppSetting.BuyAppUrl = config.BuyAppUrl;
+
+                CheckUpdateMessage.RspMsg update = Api.CheckUpdate(AppSetting.Version);
+                if (update.UpdateType != 0)
+                {
+                    // 2 是强制更新，确认后退出
+                    EventManager.FireShowMsg(update.Tip, "确定", update.UpdateType == 2);
+                }
+
+                GetRewardMessage.RspMsg reward = Api.GetReward();
+                RewardSetting.winWidth = reward.winWidth;
+                RewardSetting.winHeight = reward.winHeight;
+                RewardSetting.actionTitleHeight = reward.actionTitleHeight;
+                RewardSetting.DealType = reward.DealType;
+                RewardSetting.ImageUrl = reward.ImageUrl;
+                RewardSetting.ActionTitle = reward.ActionTitle;
+                RewardSetting.TargetUrl = reward.TargetUrl;
+                RewardSetting.hasData = true;
+
+                CheckCertMessageObject.RspMsg cert = Api.CheckCert(ConfigurationManager.AppSettings["certstr"],
+                    SystemUtil.GetPCUniqueID(), Guid.NewGuid().ToString(), AppSetting.Version);
+                if (cert.DealType == 0)
+                {
+                    return true;
+                }
+
+                EventManager.FireShowCertWindow(cert.DealTip, cert.CancelActionTitle, cert.AckActionTitle,
+                    cert.AckActionType, cert.BuyAppUrl);
+                return false;
+            }
+            catch (Exception e)
+            {
+                EventManager.FireShowMsg(e.Message, "退出", true);
+                return false;
             }
         }
 

@@ -11,5 +11,6 @@ namespace QuietRead
         public static string BuyAppUrl;
         public static string Lang;
         public static string AppTitle;
+        public static int Version = 1;
     }
 }

@@ -68,7 +68,7 @@ namespace QuietRead
         public static string[] ReadBook( string bookFile )
         {
             string fileContent = ReadBookContent(bookFile);
-            if ( fileContent == null )
+            if ( string.IsNullOrEmpty(fileContent) )
             {
                 return null;
             }

@@ -1,4 +1,3 @@
-using QuietRead.Model;
 using System.Threading;
 
 namespace QuietRead

@@ -4,7 +4,6 @@ using System.Windows.Media;
 using System.Windows.Controls;
 using System.Windows.Shapes;
 using QuietRead.ColorPicker;
-using QuietRead.Log;
 
 namespace QuietRead.Control
 {

@@ -1,5 +1,3 @@
-using QuietRead.Enum;
-using QuietRead.QnDelegate;
 using QuietRead.Entity;
 
 namespace QuietRead.Entity
