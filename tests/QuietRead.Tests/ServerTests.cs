@@ -68,6 +68,27 @@ namespace QuietRead.Tests
         }
 
         [Fact]
+        public void LoadServerData_AServerErrorIsShownAsAnExitMessage()
+        {
+            List<string> messages = new List<string>();
+            EventManager.DelegateShowMsg onMsg = (msg, ackActionTitle, isExit) => messages.Add(ackActionTitle + "|" + isExit);
+            EventManager.EventShowMsg += onMsg;
+            int version = AppSetting.Version;
+            AppSetting.Version = 0;
+            try
+            {
+                Assert.False(AppContext.LoadServerData());
+            }
+            finally
+            {
+                AppSetting.Version = version;
+                EventManager.EventShowMsg -= onMsg;
+            }
+
+            Assert.Equal("退出|True", Assert.Single(messages));
+        }
+
+        [Fact]
         public void CheckUpdate_NewestVersionIsUpToDateAndABadVersionIsAnError()
         {
             Assert.Equal(0, Api.CheckUpdate((int)ServerData()["newestVersion"]).UpdateType);

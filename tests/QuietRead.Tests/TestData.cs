@@ -20,16 +20,9 @@ namespace QuietRead.Tests
             string dir = Path.Combine(Path.GetTempPath(), "QuietReadTests");
             Directory.CreateDirectory(dir);
             string file = Path.Combine(dir, name);
-            File.WriteAllBytes(file, Concat(encoding.GetPreamble(), encoding.GetBytes(text)));
+            // Writes the encoding's byte-order mark, if it has one, before the text.
+            File.WriteAllText(file, text, encoding);
             return file;
-        }
-
-        private static byte[] Concat(byte[] first, byte[] second)
-        {
-            byte[] all = new byte[first.Length + second.Length];
-            first.CopyTo(all, 0);
-            second.CopyTo(all, first.Length);
-            return all;
         }
 
         public static void Reset()
