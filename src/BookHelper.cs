@@ -203,7 +203,7 @@ namespace QuietRead
                 BookDirectoryList = targetBookDircetoryList,
                 RawFilePathName = bookFile,
                 FileName = fileName,
-                Title = fileName.Replace(fileExtName, ""),
+                Title = fileName.Substring(0, fileName.Length - fileExtName.Length),
                 DirectoryCount = targetBookDircetoryList.Count,
                 WordCount = fileAllText.Length,
             };

@@ -72,9 +72,8 @@ namespace QuietRead.Util
         /// <param name="key">Key.</param>
         public static bool IsExisted(string key)
         {
-            // Only subkey names are searched, so values written by SetValue are never found here.
-            // The comparison is case-sensitive.
-            string[] subNames = GetAppRegistryKey().GetSubKeyNames();
+            // The value names written by SetValue are searched. The comparison is case-sensitive.
+            string[] subNames = GetAppRegistryKey().GetValueNames();
             foreach (string item in subNames)
             {
                 if (item.Equals(key))

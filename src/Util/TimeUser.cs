@@ -35,10 +35,11 @@ namespace QuietRead.Util
         /// <returns></returns>
         public static long DateTimeToUnixTimestamp(DateTime dateTime)
         {
-            DateTime start = new DateTime(1970, 1, 1, 0, 0, 0, dateTime.Kind);
+            DateTime start = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            // A local or unspecified time is taken as local and turned into UTC first.
             // Convert.ToInt64 rounds to the nearest whole second, with ties going to even, so 2.5
             // s gives 2.
-            return Convert.ToInt64((dateTime - start).TotalSeconds);
+            return Convert.ToInt64((dateTime.ToUniversalTime() - start).TotalSeconds);
         }
     }
 }

@@ -26,6 +26,16 @@ namespace QuietRead.Tests
             Assert.Equal(new[] { 0, TestData.Book.IndexOf("第二章") }, AppContext.CurBook.BookDirectoryList.Select(d => d.CharIndex));
         }
 
+        [Fact]
+        public void OpenBook_TitleIsTheFileNameWithoutItsExtension()
+        {
+            Assert.True(AppContext.ResetNewBook(TestData.WriteBook("notes", TestData.Book, new UTF8Encoding(false))));
+            Assert.Equal("notes", AppContext.CurBook.Title);
+
+            Assert.True(AppContext.ResetNewBook(TestData.WriteBook("a.txt.txt", TestData.Book, new UTF8Encoding(false))));
+            Assert.Equal("a.txt", AppContext.CurBook.Title);
+        }
+
         [Theory]
         [InlineData(0)]     // UTF-8 without a byte-order mark
         [InlineData(65001)] // UTF-8 with a byte-order mark

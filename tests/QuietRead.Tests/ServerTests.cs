@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using cn.nordatix.util.http;
 using Newtonsoft.Json.Linq;
 using QuietRead;
 using Xunit;
@@ -95,6 +97,16 @@ namespace QuietRead.Tests
 
             SelfException error = Assert.Throws<SelfException>(() => Api.CheckUpdate(0));
             Assert.False(string.IsNullOrEmpty(error.errMsg));
+        }
+
+        [Fact]
+        public void HttpRequest_ConnectionHeaderSetsKeepAlive()
+        {
+            Hashtable headMap = new Hashtable { { "Connection", "true" } };
+
+            HttpRsp httpRsp = HttpUtil.get("http://127.0.0.1:8081/QuietRead/checkUpdate", "version=2", headMap);
+
+            Assert.Equal(200, httpRsp.StatusCode);
         }
     }
 }

@@ -67,7 +67,8 @@ namespace cn.nordatix.util.datatype
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool isInt(string value)
 		{
-			return DataUtil.IsNumeric(value);
+			// An optional leading "-" and digits only, so "3." and "4.5" are not integers.
+			return Regex.IsMatch(value, @"^[-]?\d+$");
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

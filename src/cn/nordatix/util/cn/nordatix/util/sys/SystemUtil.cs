@@ -474,7 +474,7 @@ namespace cn.nordatix.util.http
                             else
                             {
                                 string str4 = str1;
-                                bool flag9 = str4.Equals("Conntion");
+                                bool flag9 = str4.Equals("Connection");
                                 if (flag9)
                                 {
                                     // bool.Parse throws FormatException on anything other than
@@ -548,7 +548,7 @@ namespace cn.nordatix.util.http
                         // The body is UTF-8 encoded, and ContentLength is set from the encoded
                         // byte count rather than the character count, so non-ASCII parameters are
                         // still sent at their full length.
-                        httpWebRequest.GetRequestStream().Write(bytes, 0, bytes.Length);
+                        requestStream.Write(bytes, 0, bytes.Length);
                     }
                 }
                 // The response is read as UTF-8 whatever charset the server declares.
