@@ -22,12 +22,12 @@ namespace QuietRead
 
         private void BtnAck_Click(object sender, RoutedEventArgs e)
         {
-            DoAck();
+            Close();
         }
 
         /// <summary>
-        /// Closing from the title bar also runs the acknowledge path, so isExit still closes the
-        /// whole app.
+        /// The button and the title bar both close the window, and the acknowledge path runs once
+        /// here, so isExit closes the whole app either way.
         /// </summary>
         private void Window_Closed(object sender, EventArgs e)
         {
@@ -35,7 +35,7 @@ namespace QuietRead
         }
 
         /// <summary>
-        /// When isExit is set, everything is disposed before this window closes. Close inside
+        /// When isExit is set, everything is disposed once this window has closed. Close inside
         /// Closed does nothing further here.
         /// </summary>
         private void DoAck()

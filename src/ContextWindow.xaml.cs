@@ -158,7 +158,7 @@ namespace QuietRead
 
             openFileDialog.InitialDirectory = "c:\\";
             openFileDialog.Filter = "txt files (*.txt)|*.txt|(*.ini)|*.ini";
-            openFileDialog.FilterIndex = 2;
+            openFileDialog.FilterIndex = 1;
             openFileDialog.RestoreDirectory = true;
 
 
@@ -237,14 +237,15 @@ namespace QuietRead
         }
 
         /// <summary>
-        /// An empty box does nothing. The input filter lets only digits through, but a very long
-        /// number can still overflow Convert.ToInt32 and throw.
+        /// An empty box, pasted text that is not all digits and a number too long for an int do
+        /// nothing.
         /// </summary>
         private void ButtonReadCharIndexReset_Click(object sender, RoutedEventArgs e)
         {
-            if (this.txbReadCharIndex.Text.Length != 0)
+            int readCharIndex;
+            if (int.TryParse(this.txbReadCharIndex.Text, System.Globalization.NumberStyles.None, null, out readCharIndex))
             {
-                BookHelper.resetCurPositionContent(Convert.ToInt32(this.txbReadCharIndex.Text));
+                BookHelper.resetCurPositionContent(readCharIndex);
             }
             else
             {

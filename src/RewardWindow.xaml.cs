@@ -21,13 +21,13 @@ namespace QuietRead
             // Only DealType 1 and 2 set the image; any other value leaves the image and tip unset.
             if (RewardSetting.DealType == 1)
             {
-                ImageTitle.Source = getBitmapImage("http://img.reader.example/newIcon/favourite.jpg");
+                ImageTitle.Source = getBitmapImage(RewardSetting.ImageUrl);
                 RewardTip.Text = "";
             }
             //2 带活动标题的
             else if (RewardSetting.DealType == 2)
             {
-                ImageTitle.Source = getBitmapImage("http://img.reader.example/newIcon/favourite.jpg");
+                ImageTitle.Source = getBitmapImage(RewardSetting.ImageUrl);
                 RewardTip.Text = RewardSetting.ActionTitle;
             }
         }

@@ -94,9 +94,19 @@ namespace QuietRead.Skin
         {
             if (IsUIReady())
             {
+                EasyStyle style;
+                try
+                {
+                    style = GetUIValue();
+                }
+                catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+                {
+                    // A size or line gap box holds no number; its own handler reports that.
+                    return;
+                }
                 // Every control change sends a complete new style, not just the field that
                 // changed.
-                EventManager.FireChangeSkinStyle(GetUIValue());
+                EventManager.FireChangeSkinStyle(style);
             }
         }
 
@@ -134,7 +144,8 @@ namespace QuietRead.Skin
 
             style.ReadTextBlockForegroudColor = ColorUtil.To16String(ForeColorPicker.CurrentColor.Color);
 
-            int LineGapHeightValue = (int)Convert.ToDouble(LineGapHeight.Text);
+            // An empty line gap counts as 0, as in LineGapHeight_TextChanged.
+            int LineGapHeightValue = LineGapHeight.Text.Trim().isEmpty() ? 0 : (int)Convert.ToDouble(LineGapHeight.Text);
             style.LineGapHeight = LineGapHeightValue;
 
             string fontName = MyFontFamily.SelectedItem as string;
@@ -198,7 +209,13 @@ namespace QuietRead.Skin
             {
                 TextBox text = sender as TextBox;
 
-                int width = (int)Convert.ToDouble(text.Text);
+                // The wheel does nothing while the box holds no number.
+                double value;
+                if (!double.TryParse(text.Text, out value))
+                {
+                    return;
+                }
+                int width = (int)value;
                 // Each wheel notch reports a Delta of 120, so one notch changes the value by one.
                 // A Delta of -240 subtracts 2.
                 width += e.Delta / 120;
@@ -226,7 +243,7 @@ namespace QuietRead.Skin
 
                     FireUI();
                 }
-                catch (Exception )
+                catch (Exception ex) when (ex is FormatException || ex is OverflowException)
                 {
                     MessageBox.Show("输入必须是数值");
                 }
@@ -239,7 +256,12 @@ namespace QuietRead.Skin
             {
                 TextBox text = sender as TextBox;
 
-                int height = (int)Convert.ToDouble(text.Text);
+                double value;
+                if (!double.TryParse(text.Text, out value))
+                {
+                    return;
+                }
+                int height = (int)value;
                 height += e.Delta / 120;
                 if (height <= 0)
                 {
@@ -262,7 +284,7 @@ namespace QuietRead.Skin
 
                     FireUI();
                 }
-                catch (Exception )
+                catch (Exception ex) when (ex is FormatException || ex is OverflowException)
                 {
                     MessageBox.Show("输入必须是数值");
                 } 
@@ -275,7 +297,12 @@ namespace QuietRead.Skin
             {
                 TextBox text = sender as TextBox;
 
-                int height = (int)Convert.ToDouble(text.Text);
+                double value;
+                if (!double.TryParse(text.Text, out value))
+                {
+                    return;
+                }
+                int height = (int)value;
                 height += e.Delta / 120;
                 if (height <= 0)
                 {
@@ -306,7 +333,7 @@ namespace QuietRead.Skin
 
                     FireUI();
                 }
-                catch (Exception )
+                catch (Exception ex) when (ex is FormatException || ex is OverflowException)
                 {
                     MessageBox.Show("输入必须是数值");
                 }

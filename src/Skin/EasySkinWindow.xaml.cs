@@ -131,7 +131,7 @@ namespace QuietRead.Skin
         private void OnHideContextMenu()
         {
             Show();
-            isStopChange = false;
+            isStopChange = (AppContext.contextSetting.IsKeepReadTextBlockVisible == 1);
         }
 
         private void OnShowSkinWindow()
@@ -154,7 +154,7 @@ namespace QuietRead.Skin
         private void OnHideSkinSettingWindow()
         {
             Show();
-            isStopChange = false;
+            isStopChange = (AppContext.contextSetting.IsKeepReadTextBlockVisible == 1);
         }
 
         private void OnSwitchReadTextBlockVisible()
@@ -180,10 +180,12 @@ namespace QuietRead.Skin
             {
                 SetUISkinStyle(newStyle);
             }
-            // These ActualHeight/ActualWidth values replace the ones SetUISkinStyle worked out
-            // from the style size. With no style file they are the only source.
-            visibleHeight = (int)ReadTextBlock.ActualHeight;
-            visibleWidth = (int)ReadTextBlock.ActualWidth;
+            else
+            {
+                // With no style file the laid-out size is the only source.
+                visibleHeight = (int)ReadTextBlock.ActualHeight;
+                visibleWidth = (int)ReadTextBlock.ActualWidth;
+            }
             ResetReadTextBlockStyle();
         }
 
@@ -494,13 +496,14 @@ namespace QuietRead.Skin
 
         private int getLineCount()
         {
-            // Two lines are kept back. Height 200 with line height 20 gives 10, so 8 lines are
-            // used. Zero stays zero.
+            // Two lines are kept back, but at least one is used. Height 200 with line height 20
+            // gives 10, so 8 lines are used. Zero stays zero.
             int lineCount = (int)(visibleHeight / this.ReadTextBlock.LineHeight);
             if (lineCount > 0)
             {
                 lineCount = lineCount - 1;
                 lineCount = lineCount - 1;//使用两点原因:1.实际文字会比控制高少一些.2.文本框底加入时需要去掉部分
+                lineCount = Math.Max(lineCount, 1);
             }
             return lineCount;
         }
