@@ -402,39 +402,33 @@ namespace cn.nordatix.util.http
 
         /// <summary>
         /// This is the shared GET/POST path. It never returns null, because failures come back as
-        /// an HttpRsp whose StatusCode is 400. url and methtod must be non-null.
+        /// an HttpRsp whose StatusCode is 400. url and method must be non-null.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static HttpRsp doReq(string methtod, string url, string param, Hashtable headMap)
+        public static HttpRsp doReq(string method, string url, string param, Hashtable headMap)
         {
             HttpRsp httpRsp = new HttpRsp();
             try
             {
-                string str = methtod;
                 // Query parameters are appended only when the method string is exactly "GET". The
                 // comparison is case-sensitive, so "get" sends the URL unchanged.
-                bool flag = str.Equals("GET");
-                if (flag)
+                if (method.Equals("GET"))
                 {
-                    bool flag1 = param != null;
-                    if (flag1)
+                    if (param != null)
                     {
-                        bool flag2 = param.Length != 0;
-                        if (flag2)
+                        if (param.Length != 0)
                         {
                             // The separator depends on the URL's current ending. If the URL
                             // already ends with a separator, param is appended directly. If it
                             // already holds "?", the pair separator is used. Otherwise "?" starts
                             // the query.
-                            bool flag3 = url.EndsWith("u-") || url.EndsWith("?");
-                            if (flag3)
+                            if (url.EndsWith("u-") || url.EndsWith("?"))
                             {
                                 url = url + param;
                             }
                             else
                             {
-                                bool flag5 = url.Contains("?");
-                                if (flag5)
+                                if (url.Contains("?"))
                                 {
                                     url = url + "u-" + param;
                                 }
@@ -447,15 +441,13 @@ namespace cn.nordatix.util.http
                     }
                 }
                 HttpWebRequest httpWebRequest = (WebRequest.Create(url) as HttpWebRequest);
-                httpWebRequest.Method = methtod;
+                httpWebRequest.Method = method;
                 // Start from an empty header collection so that only headers from headMap are
                 // sent.
                 httpWebRequest.Headers = new WebHeaderCollection();
-                bool flag6 = headMap != null;
-                if (flag6)
+                if (headMap != null)
                 {
-                    bool flag7 = headMap.Count != 0;
-                    if (flag7)
+                    if (headMap.Count != 0)
                     {
                         foreach (DictionaryEntry dictionaryEntry in headMap)
                         {
@@ -463,68 +455,52 @@ namespace cn.nordatix.util.http
                             // typed request properties are set through those properties, while
                             // "Content-Length" and "Date" are skipped. Every other key goes to
                             // Headers.Add.
-                            string str1 = dictionaryEntry.Key.ToString().Trim();
-                            string str2 = dictionaryEntry.Value.ToString();
-                            string str3 = str1;
-                            bool flag8 = str3.Equals("Accept");
-                            if (flag8)
+                            string name = dictionaryEntry.Key.ToString().Trim();
+                            string value = dictionaryEntry.Value.ToString();
+                            if (name.Equals("Accept"))
                             {
-                                httpWebRequest.Accept = str2;
+                                httpWebRequest.Accept = value;
                             }
                             else
                             {
-                                string str4 = str1;
-                                bool flag9 = str4.Equals("Connection");
-                                if (flag9)
+                                if (name.Equals("Connection"))
                                 {
                                     // bool.Parse throws FormatException on anything other than
                                     // "true" or "false". Only WebException is caught below, so a
                                     // bad value escapes this method.
-                                    httpWebRequest.KeepAlive = bool.Parse(str2.ToLower());
+                                    httpWebRequest.KeepAlive = bool.Parse(value.ToLower());
                                 }
                                 else
                                 {
-                                    string str5 = str1;
-                                    bool flag10 = str5.Equals("Content-Length");
-                                    if (!flag10)
+                                    if (!name.Equals("Content-Length"))
                                     {
-                                        string str6 = str1;
-                                        bool flag11 = str6.Equals("Content-Type");
-                                        if (flag11)
+                                        if (name.Equals("Content-Type"))
                                         {
-                                            httpWebRequest.ContentType = str2;
+                                            httpWebRequest.ContentType = value;
                                         }
                                         else
                                         {
-                                            string str7 = str1;
-                                            bool flag12 = str7.Equals("User-Agent");
-                                            if (flag12)
+                                            if (name.Equals("User-Agent"))
                                             {
-                                                httpWebRequest.UserAgent = str2;
+                                                httpWebRequest.UserAgent = value;
                                             }
                                             else
                                             {
-                                                string str8 = str1;
-                                                bool flag13 = str8.Equals("Host");
-                                                if (flag13)
+                                                if (name.Equals("Host"))
                                                 {
-                                                    httpWebRequest.Host = str2;
+                                                    httpWebRequest.Host = value;
                                                 }
                                                 else
                                                 {
-                                                    string str9 = str1;
-                                                    bool flag14 = str9.Equals("Referer");
-                                                    if (flag14)
+                                                    if (name.Equals("Referer"))
                                                     {
-                                                        httpWebRequest.Referer = str2;
+                                                        httpWebRequest.Referer = value;
                                                     }
                                                     else
                                                     {
-                                                        string str10 = str1;
-                                                        bool flag15 = str10.Equals("Date");
-                                                        if (!flag15)
+                                                        if (!name.Equals("Date"))
                                                         {
-                                                            httpWebRequest.Headers.Add(str1, str2);
+                                                            httpWebRequest.Headers.Add(name, value);
                                                         }
                                                     }
                                                 }
@@ -538,8 +514,7 @@ namespace cn.nordatix.util.http
                 }
                 // Only a POST with a non-null param writes a body. A POST with a null param goes
                 // out with no body and no ContentLength set.
-                bool flag16 = (methtod.ToUpper().Equals("POST") && param != null);
-                if (flag16)
+                if (method.ToUpper().Equals("POST") && param != null)
                 {
                     byte[] bytes = Encoding.UTF8.GetBytes(param);
                     httpWebRequest.ContentLength = bytes.Length;
@@ -555,12 +530,10 @@ namespace cn.nordatix.util.http
                 HttpWebResponse response = (httpWebRequest.GetResponse() as HttpWebResponse);
                 httpRsp.StatusCode = (int)response.StatusCode;
                 httpRsp.StatusDesc = response.StatusDescription;
-                string end = "";
                 using (Stream responseStream = response.GetResponseStream())
                 {
-                    end = (new StreamReader(responseStream, Encoding.UTF8)).ReadToEnd();
+                    httpRsp.Content = (new StreamReader(responseStream, Encoding.UTF8)).ReadToEnd();
                 }
-                httpRsp.Content = end;
                 httpRsp.Headers = response.Headers;
             }
             catch (WebException webException)
@@ -658,22 +631,22 @@ namespace cn.nordatix.util.httpweb
         public static string makeParam(Hashtable map)
         {
             StringBuilder stringBuilder = new StringBuilder();
-            int num = 0;
+            int count = 0;
             // Hashtable order is not insertion order, so the parameter order in the output can
             // vary.
             foreach (DictionaryEntry dictionaryEntry in map)
             {
-                string item = dictionaryEntry.Key.ToString();
+                string key = dictionaryEntry.Key.ToString();
                 string value = dictionaryEntry.Value.ToString();
-                if (num != 0)
+                if (count != 0)
                 {
-                    stringBuilder.Append("u-" + item + "=" + value);
+                    stringBuilder.Append("u-" + key + "=" + value);
                 }
                 else
                 {
-                    stringBuilder.Append(item + "=" + value);
+                    stringBuilder.Append(key + "=" + value);
                 }
-                num++;
+                count++;
             }
             return stringBuilder.ToString();
         }
