@@ -53,30 +53,26 @@ namespace System
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string getMidStringByTag(this string self, string beginTag, string endTag)
 		{
-			int num = beginTag.Length;
-			int num2 = self.IndexOf(beginTag);
-			bool flag = num2 == -1;
-			if (flag)
+			int beginTagLength = beginTag.Length;
+			int beginIndex = self.IndexOf(beginTag);
+			if (beginIndex == -1)
 			{
 				// When beginTag is missing, the search starts from the beginning of the string.
 				// When endTag is missing, everything after the start is returned. So "abc" with
 				// tags "x" and "y" gives "abc", unlike DataUtil.getMidStringByTag, which gives "".
-				num2 = 0;
-				num = 0;
+				beginIndex = 0;
+				beginTagLength = 0;
 			}
-			string text = self.Substring(num2 + num);
-			int num3 = text.IndexOf(endTag);
-			bool flag2 = num3 == -1;
-			string result;
-			if (flag2)
+			string text = self.Substring(beginIndex + beginTagLength);
+			int endIndex = text.IndexOf(endTag);
+			if (endIndex == -1)
 			{
-				result = text;
+				return text;
 			}
 			else
 			{
-				result = text.Substring(0, num3);
+				return text.Substring(0, endIndex);
 			}
-			return result;
 		}
 	}
 }

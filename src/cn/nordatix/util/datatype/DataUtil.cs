@@ -79,16 +79,16 @@ namespace cn.nordatix.util.datatype
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static string compineUrl(string str1, string str2)
+		public static string combineUrl(string str1, string str2)
 		{
 			// Joins two URL parts with exactly one "/" at the seam when str1 ends with "/". For
 			// example, "a/" + "/b" gives "a/b" and "a/" + "b" gives "a/b". When str1 has no
 			// trailing "/", one is always inserted, so "a" + "/b" gives "a//b".
-			if ((!str1.EndsWith("/") ? false : str2.StartsWith("/")))
+			if (str1.EndsWith("/") && str2.StartsWith("/"))
 			{
 				return str1 + str2.Substring(1);
 			}
-			if ((!str1.EndsWith("/") ? false : !str2.StartsWith("/")))
+			if (str1.EndsWith("/") && !str2.StartsWith("/"))
 			{
 				return str1 + str2;
 			}
