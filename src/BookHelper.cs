@@ -1,5 +1,4 @@
 using System;
-using System.Windows;
 using System.Collections.Generic;
 using System.Text;
 using QuietRead.Util;
@@ -7,9 +6,7 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using System.Text.RegularExpressions;
-using System.Windows.Controls;
 using QuietRead.Entity;
-using System.Windows.Ink;
 
 namespace QuietRead
 {
@@ -75,15 +72,7 @@ namespace QuietRead
 
             // Splitting on '\n' alone leaves a trailing '\r' on CRLF lines. That '\r' counts
             // toward line length and the title length limit.
-            string[] fileLines = fileContent.Split('\n');
-
-            List<string> noEmptyLines = new List<string>();
-            foreach ( var item in fileLines )
-            {
-                noEmptyLines.Add(item);
-            }
-
-            return noEmptyLines.ToArray();
+            return fileContent.Split('\n');
         }
 
 
@@ -101,17 +90,15 @@ namespace QuietRead
             // normalised text, including newline characters.
             var fileAllText = ReadBookContent(bookFile);
 
-            List<BookDirectoryEntity> bookDircetoryList = new List<BookDirectoryEntity>();
+            List<BookDirectoryEntity> bookDirectoryList = new List<BookDirectoryEntity>();
             //几类常见目录的标识文字，目前用于统计最有可能成为目录的那类
             string[] commonDirs = new string[] { "第", "卷", "章", "篇", "幕", "节", "号", "回" };
-            int[] tempCounts = new int[8];
+            int[] tempCounts = new int[commonDirs.Length];
 
 
             int readWordPos = 0;
             int readLengthPos = 0;
-            int i = 0;
-            int linecount = fileLines.Length;
-            for ( ; i < linecount; ++i )
+            for ( int i = 0 ; i < fileLines.Length ; ++i )
             {
                 var line = fileLines[i];
                 // CharIndex counts each line as its length plus one for the '\n' consumed by
@@ -124,7 +111,7 @@ namespace QuietRead
 
                 // A line counts as a candidate heading only if it matches the numbered chapter
                 // pattern and is at most MaxDirectoryTitleLen characters long, '\r' included.
-                if ( System.Text.RegularExpressions.Regex.IsMatch(line, @"^\s{0,4}第?\s{0,2}[0-9一二三四五六七八九十]{1,8}\s{0,2}[章回节集卷部]\s{0,10}.{0,20}") && line.Length <= MaxDirectoryTitleLen ) //有些目录较长不符合预期
+                if ( Regex.IsMatch(line, @"^\s{0,4}第?\s{0,2}[0-9一二三四五六七八九十]{1,8}\s{0,2}[章回节集卷部]\s{0,10}.{0,20}") && line.Length <= MaxDirectoryTitleLen ) //有些目录较长不符合预期
                 {
                     //异步、延迟加载时，列表中的数据对象返回只需要目录名、开始行索引即可
                     BookDirectoryEntity item = new BookDirectoryEntity();
@@ -132,7 +119,7 @@ namespace QuietRead
                     item.BeginLineIndex = i;
                     item.CharIndex = readWordPos;
 
-                    bookDircetoryList.Add(item);
+                    bookDirectoryList.Add(item);
 
                     //寻找出现最多的分隔符号
                     for ( int j = 0 ; j < commonDirs.Length ; ++j )
@@ -150,10 +137,9 @@ namespace QuietRead
 
             //选取最有可能的目录分隔符
             int commonDirIndex = 0, tempVal = 0;
-            int tempCountsLength = tempCounts.Length;
             // The strict greater-than keeps the earlier marker when counts tie. If nothing
             // matched, index 0 ("第") is chosen.
-            for ( int i1 = 0 ; i1 < tempCountsLength ; i1++ )
+            for ( int i1 = 0 ; i1 < tempCounts.Length ; i1++ )
             {
                 if ( tempCounts[i1] > tempVal )
                 {
@@ -165,27 +151,27 @@ namespace QuietRead
             string myCommonDir = commonDirs[commonDirIndex];
 
             //过滤出正文目录
-            List<BookDirectoryEntity> targetBookDircetoryList = new List<BookDirectoryEntity>();
+            List<BookDirectoryEntity> targetBookDirectoryList = new List<BookDirectoryEntity>();
             // Keeps only the headings that contain the winning marker. This drops stray matches
             // that use a different marker style.
-            foreach ( var item in bookDircetoryList )
+            foreach ( var item in bookDirectoryList )
             {
                 if ( item.Title.Contains(myCommonDir) )
                 {
-                    targetBookDircetoryList.Add(item);
+                    targetBookDirectoryList.Add(item);
                 }
             }
 
             //生成每个目录的结束索引
-            var directoryCount = targetBookDircetoryList.Count;
+            var directoryCount = targetBookDirectoryList.Count;
             if ( directoryCount > 0 )
             {
-                var lastItem = targetBookDircetoryList[0];
+                var lastItem = targetBookDirectoryList[0];
                 // Each chapter ends on the line before the next chapter begins. The last chapter's
                 // EndLineIndex is never assigned here.
                 for ( int i2 = 1 ; i2 < directoryCount ; ++i2 )
                 {
-                    var currentItem = targetBookDircetoryList[i2];
+                    var currentItem = targetBookDirectoryList[i2];
                     lastItem.EndLineIndex = currentItem.BeginLineIndex - 1;
                     lastItem = currentItem;
                 }
@@ -200,11 +186,11 @@ namespace QuietRead
 
             return new BookEntity()
             {
-                BookDirectoryList = targetBookDircetoryList,
+                BookDirectoryList = targetBookDirectoryList,
                 RawFilePathName = bookFile,
                 FileName = fileName,
                 Title = fileName.Substring(0, fileName.Length - fileExtName.Length),
-                DirectoryCount = targetBookDircetoryList.Count,
+                DirectoryCount = targetBookDirectoryList.Count,
                 WordCount = fileAllText.Length,
             };
         }
@@ -292,7 +278,7 @@ namespace QuietRead
         /// </summary>
         /// <param name="filePathName"></param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void MoveFileToBookShelt( string filePathName )
+        public static void MoveFileToBookShelf( string filePathName )
         {
             var fileInfo = new FileInfo(filePathName);
             var fileName = fileInfo.Name;
