@@ -422,18 +422,18 @@ namespace QuietRead
         /// Handlers receive the same HotKeySetting instance, so a change one handler makes is seen
         /// by the handlers after it and by the caller.
         /// </summary>
-        public delegate void DelegateRegHotKey(HotKeySetting hotKeyManager);
+        public delegate void DelegateRegHotKey(HotKeySetting hotKeySetting);
 
         /// <summary>
         /// 注册热键
         /// </summary>
         public static event DelegateRegHotKey EventRegHotKey;
 
-        public static void FireRegHotKey(HotKeySetting hotKeyManager)
+        public static void FireRegHotKey(HotKeySetting hotKeySetting)
         {
             if (EventRegHotKey != null)
             {
-                EventRegHotKey(hotKeyManager);
+                EventRegHotKey(hotKeySetting);
             }
         }
 

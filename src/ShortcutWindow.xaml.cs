@@ -18,14 +18,14 @@ namespace QuietRead
         //保存的时候
         private void SaveShorcut_Click(object sender, RoutedEventArgs e)
         {
-            HotKeySetting hotKeyManager = new HotKeySetting();
-            string tip = "";
-            // hotKeyManager is always filled by checkHotKeyIsValid, but is only fired when every
+            HotKeySetting hotKeySetting;
+            string tip;
+            // hotKeySetting is always filled by checkHotKeyIsValid, but is only fired when every
             // enabled key passed.
-            if (checkHotKeyIsValid(out hotKeyManager, out tip))
+            if (checkHotKeyIsValid(out hotKeySetting, out tip))
             {
                 // Registration is handed to EventManager; this window only validates and reports.
-                EventManager.FireRegHotKey(hotKeyManager);
+                EventManager.FireRegHotKey(hotKeySetting);
                 MessageBox.Show("设置保存成功！");
             }
             else
@@ -34,9 +34,9 @@ namespace QuietRead
             }
         }
         //校验快捷键是否合法
-        private bool checkHotKeyIsValid(out HotKeySetting hotKeyManager, out string tip)
+        private bool checkHotKeyIsValid(out HotKeySetting hotKeySetting, out string tip)
         {
-            hotKeyManager = new HotKeySetting();
+            hotKeySetting = new HotKeySetting();
             // Keys are the ToUniqueDesc strings of enabled hotkeys checked so far; a repeated key
             // means two actions share one combination.
             Hashtable table = new Hashtable();
@@ -53,7 +53,7 @@ namespace QuietRead
                 IsSelectShift = NextSentence_Shift.IsChecked == null ? false : NextSentence_Shift.IsChecked.Value,
                 SelectKey = NextSentence_Key.SelectedItem as EKey
             };
-            hotKeyManager.NextSentence = nextModel;
+            hotKeySetting.NextSentence = nextModel;
             // A disabled action is stored but neither validated nor counted, so it can share a
             // combination with an enabled one.
             if (nextModel.IsUsable)
@@ -90,7 +90,7 @@ namespace QuietRead
                 IsSelectShift = PreSentence_Shift.IsChecked == null ? false : PreSentence_Shift.IsChecked.Value,
                 SelectKey = PreSentence_Key.SelectedItem as EKey
             };
-            hotKeyManager.PreSentence = preModel;
+            hotKeySetting.PreSentence = preModel;
             if (preModel.IsUsable)
             {
                 if (table.ContainsKey(preModel.ToUniqueDesc()))
@@ -120,7 +120,7 @@ namespace QuietRead
                 IsSelectShift = HideAll_Shift.IsChecked == null ? false : HideAll_Shift.IsChecked.Value,
                 SelectKey = HideAll_Key.SelectedItem as EKey
             };
-            hotKeyManager.HideAll = hideModel;
+            hotKeySetting.HideAll = hideModel;
             if (hideModel.IsUsable)
             {
                 if (table.ContainsKey(hideModel.ToUniqueDesc()))
@@ -150,7 +150,7 @@ namespace QuietRead
                 IsSelectShift = ShowAll_Shift.IsChecked == null ? false : ShowAll_Shift.IsChecked.Value,
                 SelectKey = ShowAll_Key.SelectedItem as EKey
             };
-            hotKeyManager.ShowAll = showModel;
+            hotKeySetting.ShowAll = showModel;
             if (showModel.IsUsable)
             {
                 if (table.ContainsKey(showModel.ToUniqueDesc()))
@@ -181,7 +181,7 @@ namespace QuietRead
                 IsSelectShift = Exit_Shift.IsChecked == null ? false : Exit_Shift.IsChecked.Value,
                 SelectKey = Exit_Key.SelectedItem as EKey
             };
-            hotKeyManager.Exit = exitModel;
+            hotKeySetting.Exit = exitModel;
             if (exitModel.IsUsable)
             {
                 if (table.ContainsKey(exitModel.ToUniqueDesc()))
@@ -294,12 +294,12 @@ namespace QuietRead
                 }
                 if (AppContext.hotKeySetting.Exit != null)
                 {
-                    HotKeyModel show = AppContext.hotKeySetting.Exit;
-                    Exit.IsChecked = show.IsUsable;
-                    Exit_Alt.IsChecked = show.IsSelectAlt;
-                    Exit_Ctrl.IsChecked = show.IsSelectCtrl;
-                    Exit_Shift.IsChecked = show.IsSelectShift;
-                    int selectIndex = getSelectKeyIndex(show.SelectKey);
+                    HotKeyModel exit = AppContext.hotKeySetting.Exit;
+                    Exit.IsChecked = exit.IsUsable;
+                    Exit_Alt.IsChecked = exit.IsSelectAlt;
+                    Exit_Ctrl.IsChecked = exit.IsSelectCtrl;
+                    Exit_Shift.IsChecked = exit.IsSelectShift;
+                    int selectIndex = getSelectKeyIndex(exit.SelectKey);
                     if (selectIndex >= 0)
                     {
                         Exit_Key.SelectedIndex = selectIndex;

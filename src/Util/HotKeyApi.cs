@@ -106,65 +106,65 @@ namespace QuietRead.Util
         /// 注册所有自定义热键
         /// </summary>
         /// <param name="hWnd"></param>
-        /// <param name="hotKeyManager"></param>
+        /// <param name="hotKeySetting"></param>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static void RegisterNewHotKey(IntPtr hWnd, HotKeySetting hotKeyManager)
+        public static void RegisterNewHotKey(IntPtr hWnd, HotKeySetting hotKeySetting)
         {
             // 唤出
-            if (hotKeyManager.ShowAll != null && hotKeyManager.ShowAll.IsUsable)
+            if (hotKeySetting.ShowAll != null && hotKeySetting.ShowAll.IsUsable)
             {
                 // Null or unusable slots are skipped. The success result of each registration is
                 // discarded, so a failed registration is not reported.
-                RegisterNewHotKey(hWnd, hotKeyManager.ShowAll);
+                RegisterNewHotKey(hWnd, hotKeySetting.ShowAll);
             }
             // 隐藏
-            if (hotKeyManager.HideAll != null && hotKeyManager.HideAll.IsUsable)
+            if (hotKeySetting.HideAll != null && hotKeySetting.HideAll.IsUsable)
             {
-                RegisterNewHotKey(hWnd, hotKeyManager.HideAll);
+                RegisterNewHotKey(hWnd, hotKeySetting.HideAll);
             }
             // 下一句
-            if (hotKeyManager.NextSentence != null && hotKeyManager.NextSentence.IsUsable)
+            if (hotKeySetting.NextSentence != null && hotKeySetting.NextSentence.IsUsable)
             {
-                RegisterNewHotKey(hWnd, hotKeyManager.NextSentence);
+                RegisterNewHotKey(hWnd, hotKeySetting.NextSentence);
             }
             // 上一句              
-            if (hotKeyManager.PreSentence != null && hotKeyManager.PreSentence.IsUsable)
+            if (hotKeySetting.PreSentence != null && hotKeySetting.PreSentence.IsUsable)
             {
-                RegisterNewHotKey(hWnd, hotKeyManager.PreSentence);
+                RegisterNewHotKey(hWnd, hotKeySetting.PreSentence);
             }
             // 退出
-            if (hotKeyManager.Exit != null && hotKeyManager.Exit.IsUsable)
+            if (hotKeySetting.Exit != null && hotKeySetting.Exit.IsUsable)
             {
-                RegisterNewHotKey(hWnd, hotKeyManager.Exit);
+                RegisterNewHotKey(hWnd, hotKeySetting.Exit);
             }
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static bool RegisterNewHotKey(IntPtr hWnd, HotKeyModel hkm)
+        public static bool RegisterNewHotKey(IntPtr hWnd, HotKeyModel hotKeyModel)
         {
             // 获取HotkeyModel 的 字符串表示
             // 并获取该字符串的 原子 
             // 为什么不直接获取？ 因为直接获取的话 无法区分(switch之类的) 比如hwnd的原子 是5 ，hide 的原子 是10 ，show的原子 也是10 那么在WndProc的时候没有知道是哪个
             // 因为在win32中 原子是一个唯一ID 采用哈希表
-            string atomValue = hkm.ToString();
+            string atomValue = hotKeyModel.ToString();
             // The atom name is the model's ToString text, so models with equal text share one atom
             // and therefore one hotkey id. A result of 0 means no atom with that text exists yet.
             // Otherwise the old registration on this window is removed first, so registering the
             // same text again replaces it.
-            short num = GlobalFindAtom(atomValue);
+            short atom = GlobalFindAtom(atomValue);
 
             // 原子不可为空的时候 
-            if (num != 0)
+            if (atom != 0)
             {
                 // 取消注册热键
-                UnregisterHotKey(hWnd, num);
+                UnregisterHotKey(hWnd, atom);
                 // 释放该原子
-                GlobalDeleteAtom(num);
+                GlobalDeleteAtom(atom);
             }
             // 设置为全局原子
-            hkm.HotKeyID = GlobalAddAtom(atomValue);
+            hotKeyModel.HotKeyID = GlobalAddAtom(atomValue);
             // 然后注册热键
-            return RegisterNewHotKey(hWnd, hkm.HotKeyID, hkm);
+            return RegisterNewHotKey(hWnd, hotKeyModel.HotKeyID, hotKeyModel);
         }        
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
