@@ -115,15 +115,12 @@ namespace QuietRead.Skin
             EasyStyle style = new EasyStyle();
 
             // Decimal input is cut down to a whole number, so "12.7" becomes 12.
-            int SkinWindowWidth = (int)Convert.ToDouble(ReadTextBlockWidth.Text);
-            style.SkinWindowWidth = SkinWindowWidth;
+            style.SkinWindowWidth = (int)Convert.ToDouble(ReadTextBlockWidth.Text);
 
-            int SkinWindowHeight = (int)Convert.ToDouble(ReadTextBlockHeight.Text);
-            style.SkinWindowHeight = SkinWindowHeight;
+            style.SkinWindowHeight = (int)Convert.ToDouble(ReadTextBlockHeight.Text);
 
             // IsUIReady has already checked that this cast is not null.
-            string ReadTextBlockFontSizeString = (ReadTextBlockWidthFontSize.SelectedItem as ComboBoxItem).Content.ToString();
-            style.ReadTextBlockFontSize = Convert.ToInt32(ReadTextBlockFontSizeString);
+            style.ReadTextBlockFontSize = Convert.ToInt32((ReadTextBlockWidthFontSize.SelectedItem as ComboBoxItem).Content.ToString());
 
             style.SkinWindowOpaCity = SliderSkinWindowOpaCity.Value;
             // The value is kept at 0.01 or above, so neither the window nor the text can become
@@ -140,19 +137,15 @@ namespace QuietRead.Skin
             }
 
 
-            double ReadTextBlockHeightValue = Convert.ToDouble(ReadTextBlockHeight.Text);
-
             style.ReadTextBlockForegroudColor = ColorUtil.To16String(ForeColorPicker.CurrentColor.Color);
 
             // An empty line gap counts as 0, as in LineGapHeight_TextChanged.
-            int LineGapHeightValue = LineGapHeight.Text.Trim().isEmpty() ? 0 : (int)Convert.ToDouble(LineGapHeight.Text);
-            style.LineGapHeight = LineGapHeightValue;
+            style.LineGapHeight = LineGapHeight.Text.Trim().isEmpty() ? 0 : (int)Convert.ToDouble(LineGapHeight.Text);
 
             string fontName = MyFontFamily.SelectedItem as string;
             if (fontName != null)
             {
-                string tFontName = fontName;
-                style.FontName = tFontName;
+                style.FontName = fontName;
             }
 
             style.IsBold = TextBold.IsChecked;
