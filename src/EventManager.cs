@@ -119,7 +119,7 @@ namespace QuietRead
         /// <summary>
         /// 保持文本框是显示状态
         /// </summary>
-        public delegate void DelegateKeepReadTextBlockVisible(bool isKeepVisibale);
+        public delegate void DelegateKeepReadTextBlockVisible(bool isKeepVisible);
         /// <summary>
         /// 保持文本框显示状态
         /// </summary>
@@ -129,11 +129,11 @@ namespace QuietRead
         /// This differs from Switch: it carries the desired state, so firing it repeatedly with the
         /// same value has the same effect as firing it once.
         /// </summary>
-        public static void FireKeepReadTextBlockVisible(bool isKeepVisibale)
+        public static void FireKeepReadTextBlockVisible(bool isKeepVisible)
         {
             if (EventKeepReadTextBlockVisible != null)
             {
-                EventKeepReadTextBlockVisible(isKeepVisibale);
+                EventKeepReadTextBlockVisible(isKeepVisible);
             }
         }
 

@@ -106,9 +106,9 @@ namespace QuietRead
             AppContext.SaveSetting();
         }
 
-        private void OnKeepReadTextBlockVisible(bool isKeepVisibale)
+        private void OnKeepReadTextBlockVisible(bool isKeepVisible)
         {
-            AppContext.contextSetting.IsKeepReadTextBlockVisible = isKeepVisibale ? 1 : 0;
+            AppContext.contextSetting.IsKeepReadTextBlockVisible = isKeepVisible ? 1 : 0;
             AppContext.SaveSetting();
         }
 

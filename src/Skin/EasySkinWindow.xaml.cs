@@ -208,9 +208,9 @@ namespace QuietRead.Skin
             this.ShowInTaskbar = showInTaskbar;
         }
 
-        private void OnKeepReadTextBlockVisible(bool isKeepVisibale)
+        private void OnKeepReadTextBlockVisible(bool isKeepVisible)
         {
-            if (isKeepVisibale)
+            if (isKeepVisible)
             {
                 this.isStopChange = true;
             }
@@ -436,23 +436,23 @@ namespace QuietRead.Skin
 
         private void resetCurSentence()
         {
-            string curSentince = BookHelper.getCurSentence(getLineCount(), getRowWordCount());
-            curSentince = curSentince.TrimStart('\r', '\n');
-            ReadTextBlock.Text = curSentince;
+            string curSentence = BookHelper.getCurSentence(getLineCount(), getRowWordCount());
+            curSentence = curSentence.TrimStart('\r', '\n');
+            ReadTextBlock.Text = curSentence;
         }
 
         private void setNextSentence()
         {
-            string curSentince = BookHelper.getNextSentence(getLineCount(), getRowWordCount());
-            curSentince = curSentince.TrimStart('\r', '\n');
-            ReadTextBlock.Text = curSentince;
+            string curSentence = BookHelper.getNextSentence(getLineCount(), getRowWordCount());
+            curSentence = curSentence.TrimStart('\r', '\n');
+            ReadTextBlock.Text = curSentence;
         }
 
         private void setPreSentence()
         {
-            string curSentince = BookHelper.getPreSentence(getLineCount(), getRowWordCount());
-            curSentince = curSentince.TrimStart('\r', '\n');
-            ReadTextBlock.Text = curSentince;
+            string curSentence = BookHelper.getPreSentence(getLineCount(), getRowWordCount());
+            curSentence = curSentence.TrimStart('\r', '\n');
+            ReadTextBlock.Text = curSentence;
         }
 
         private void Window_MouseWheel(object sender, MouseWheelEventArgs e)
