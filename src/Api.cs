@@ -19,7 +19,7 @@ namespace QuietRead
         private static byte Chiper = 58;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static RRspMsg getData<TReqMsg, RRspMsg>(TReqMsg reqMsg, string apiUrl)
+        static TRspMsg getData<TReqMsg, TRspMsg>(TReqMsg reqMsg, string apiUrl)
         {
             string url = Api.ServerHostBaseAddr + apiUrl;
             Hashtable map = new Hashtable();
@@ -27,7 +27,7 @@ namespace QuietRead
             {
                 map.Add("lang", AppSetting.Lang);
             }
-            cn.nordatix.util.http.HttpRsp httpRsp = cn.nordatix.util.http.HttpUtil.post(url, JsonConvert.SerializeObject(reqMsg), map);
+            HttpRsp httpRsp = HttpUtil.post(url, JsonConvert.SerializeObject(reqMsg), map);
             if (httpRsp.StatusCode != 200)
             {
                 throw new SelfException("请求服务器失败:" + httpRsp.StatusDesc);
@@ -39,12 +39,12 @@ namespace QuietRead
             }
             else
             {
-                return JsonConvert.DeserializeObject<RRspMsg>(JsonConvert.SerializeObject(errInfo.data));
+                return JsonConvert.DeserializeObject<TRspMsg>(JsonConvert.SerializeObject(errInfo.data));
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static RRspMsg getData<TReqMsg, RRspMsg>(string reqParams, string apiUrl)
+        static TRspMsg getData<TReqMsg, TRspMsg>(string reqParams, string apiUrl)
         {
             string url = Api.ServerHostBaseAddr + apiUrl;
             Hashtable map = new Hashtable();
@@ -52,7 +52,7 @@ namespace QuietRead
             {
                 map.Add("lang", AppSetting.Lang);
             }
-            cn.nordatix.util.http.HttpRsp httpRsp = cn.nordatix.util.http.HttpUtil.get(url, reqParams, map);
+            HttpRsp httpRsp = HttpUtil.get(url, reqParams, map);
             if (httpRsp.StatusCode != 200)
             {
                 throw new SelfException("请求服务器失败:" + httpRsp.StatusDesc);
@@ -64,14 +64,14 @@ namespace QuietRead
             }
             else
             {
-                return JsonConvert.DeserializeObject<RRspMsg>(JsonConvert.SerializeObject(errInfo.data));
+                return JsonConvert.DeserializeObject<TRspMsg>(JsonConvert.SerializeObject(errInfo.data));
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static GetConfigMessage.RspMsg GetConfig()
         {
-            HttpRsp httpRsp = cn.nordatix.util.http.HttpUtil.get(Api.ServerConfigAddr +
+            HttpRsp httpRsp = HttpUtil.get(Api.ServerConfigAddr +
                 "/config_lang_" + System.DateTime.Now.ToString("yyyyMMddHHmmss"));
             if (httpRsp.StatusCode != 200)
             {
