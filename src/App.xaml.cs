@@ -37,11 +37,11 @@ namespace QuietRead
             Process curProcess = Process.GetCurrentProcess();
 
             List<Process> processes = SystemUtil.getAllProcessByName(curProcess.ProcessName);
-            foreach (Process _curProcess in processes)
+            foreach (Process process in processes)
             {
                 // The Id check keeps the current process from killing itself.
-                if (curProcess.Id != _curProcess.Id) {
-                    _curProcess.Kill();
+                if (curProcess.Id != process.Id) {
+                    process.Kill();
                 }  
             }
 
