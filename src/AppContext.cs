@@ -14,10 +14,10 @@ namespace QuietRead
     {
         public static NotifyIcon notifyIcon = null;
 
-        public static List<ReadPositionEntity> ReadPositonList = new List<ReadPositionEntity>();
+        public static List<ReadPositionEntity> ReadPositionList = new List<ReadPositionEntity>();
 
         public static BookEntity CurBook = null;
-        public static ReadPositionEntity CurReadPositon = null;
+        public static ReadPositionEntity CurReadPosition = null;
         public static string[] CurBookLines = null;
         public static string CurBookContent = null;
         public static HotKeySetting hotKeySetting = null;
@@ -35,12 +35,12 @@ namespace QuietRead
                 BookHelper.SaveBook(AppContext.CurBook);
             }
 
-            if (AppContext.CurReadPositon != null)
+            if (AppContext.CurReadPosition != null)
             {
-                BookHelper.SaveCurReadPosition(AppContext.CurReadPositon);
+                BookHelper.SaveCurReadPosition(AppContext.CurReadPosition);
             }
 
-            if (AppContext.ReadPositonList != null && AppContext.ReadPositonList.Count > 0)
+            if (AppContext.ReadPositionList != null && AppContext.ReadPositionList.Count > 0)
             {
                 BookHelper.SaveHisReadPosition(getSubReadPositionList(AppContext.ReadPositionMaxCount));
             }
@@ -50,7 +50,7 @@ namespace QuietRead
         {
 
             List<ReadPositionEntity> res = new List<ReadPositionEntity>();
-            foreach (var item in AppContext.ReadPositonList)
+            foreach (var item in AppContext.ReadPositionList)
             {
                 if (count <= 0)
                 {
@@ -66,10 +66,10 @@ namespace QuietRead
 
         public static void LoadBookData()
         {
-            AppContext.CurReadPositon = BookHelper.LoadCurReadPosition();
-            if (AppContext.CurReadPositon != null)
+            AppContext.CurReadPosition = BookHelper.LoadCurReadPosition();
+            if (AppContext.CurReadPosition != null)
             {
-                AppContext.CurBook = BookHelper.LoadBook(AppContext.CurReadPositon.FileName);
+                AppContext.CurBook = BookHelper.LoadBook(AppContext.CurReadPosition.FileName);
                 if (System.IO.File.Exists(AppContext.CurBook.RawFilePathName))
                 {
                     AppContext.CurBookContent = BookHelper.ReadBookContent(AppContext.CurBook.RawFilePathName);
@@ -77,10 +77,10 @@ namespace QuietRead
                 }
             }
 
-            AppContext.ReadPositonList = BookHelper.LoadHisReadPosition();
-            if (AppContext.ReadPositonList == null)
+            AppContext.ReadPositionList = BookHelper.LoadHisReadPosition();
+            if (AppContext.ReadPositionList == null)
             {
-                AppContext.ReadPositonList = new List<ReadPositionEntity>();
+                AppContext.ReadPositionList = new List<ReadPositionEntity>();
             }
         }
 
@@ -177,7 +177,7 @@ namespace QuietRead
                 AppContext.CurBook = book;
                 AppContext.CurBookLines = BookHelper.ReadBook(book.RawFilePathName);
                 AppContext.CurBookContent = BookHelper.ReadBookContent(book.RawFilePathName);
-                AppContext.ReadPositonList = new List<ReadPositionEntity>();
+                AppContext.ReadPositionList = new List<ReadPositionEntity>();
 
                 return true;
             }

@@ -463,7 +463,7 @@ namespace QuietRead
             string content = AppContext.CurBookContent.Substring(tempReadCharIndex, takeCount);
 
             //记录当前阅读点
-            AppContext.CurReadPositon = new ReadPositionEntity()
+            AppContext.CurReadPosition = new ReadPositionEntity()
             {
                 RawFilePathName = AppContext.CurBook.RawFilePathName,
                 FileName = AppContext.CurBook.FileName,
@@ -473,7 +473,7 @@ namespace QuietRead
                 AtTime = TimeUser.GetDefaultNowTime(),
             };
             //数据暂时同步了，其它显示列表不用同步更新才对，所以保存再插入头部，异常情况？
-            AppContext.ReadPositonList.Insert(0, AppContext.CurReadPositon);
+            AppContext.ReadPositionList.Insert(0, AppContext.CurReadPosition);
 
 
             return content;
@@ -501,13 +501,13 @@ namespace QuietRead
             }
             int readCharIndex = 0;
             // A stored position of 0 is treated the same as no position.
-            if ( AppContext.CurReadPositon == null || AppContext.CurReadPositon.CurBlockReadCharIndex == 0 )
+            if ( AppContext.CurReadPosition == null || AppContext.CurReadPosition.CurBlockReadCharIndex == 0 )
             {
                 readCharIndex = 0;
             }
             else
             {
-                readCharIndex = AppContext.CurReadPositon.CurBlockReadCharIndex;
+                readCharIndex = AppContext.CurReadPosition.CurBlockReadCharIndex;
             }
 
             if ( readCharIndex >= AppContext.CurBookContent.Length )
@@ -540,13 +540,13 @@ namespace QuietRead
 
             int readCharIndex = 0;
             // A NextBlockReadCharIndex of 0 starts from the beginning of the book.
-            if ( AppContext.CurReadPositon == null || AppContext.CurReadPositon.NextBlockReadCharIndex == 0 )
+            if ( AppContext.CurReadPosition == null || AppContext.CurReadPosition.NextBlockReadCharIndex == 0 )
             {
                 readCharIndex = 0;
             }
             else
             {
-                readCharIndex = AppContext.CurReadPositon.NextBlockReadCharIndex;
+                readCharIndex = AppContext.CurReadPosition.NextBlockReadCharIndex;
             }
 
             if ( readCharIndex >= AppContext.CurBookContent.Length )
@@ -580,12 +580,12 @@ namespace QuietRead
 
             // At the start of the book there is nothing before, so the method pages forward from 0
             // instead.
-            if ( AppContext.CurReadPositon == null || AppContext.CurReadPositon.CurBlockReadCharIndex == 0 )
+            if ( AppContext.CurReadPosition == null || AppContext.CurReadPosition.CurBlockReadCharIndex == 0 )
             {
                 return getNextSentence(lineCount, rowWordCount);
             }
 
-            int readCharIndex = AppContext.CurReadPositon.CurBlockReadCharIndex;
+            int readCharIndex = AppContext.CurReadPosition.CurBlockReadCharIndex;
 
             if ( readCharIndex < 0 )
             {
@@ -634,7 +634,7 @@ namespace QuietRead
             string content = AppContext.CurBookContent.Substring(startWordPos, takeCount);
 
             //记录当前阅读点
-            AppContext.CurReadPositon = new ReadPositionEntity()
+            AppContext.CurReadPosition = new ReadPositionEntity()
             {
                 RawFilePathName = AppContext.CurBook.RawFilePathName,
                 FileName = AppContext.CurBook.FileName,
@@ -644,7 +644,7 @@ namespace QuietRead
                 AtTime = TimeUser.GetDefaultNowTime(),
             };
             //数据暂时同步了，其它显示列表不用同步更新才对，所以保存再插入头部，异常情况？
-            AppContext.ReadPositonList.Insert(0, AppContext.CurReadPositon);
+            AppContext.ReadPositionList.Insert(0, AppContext.CurReadPosition);
 
 
             return content;

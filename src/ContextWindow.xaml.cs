@@ -210,12 +210,12 @@ namespace QuietRead
         {
             if (this.IsVisible) {
                 EventManager.FireShowContextMenu();
-                if (AppContext.CurReadPositon == null)
+                if (AppContext.CurReadPosition == null)
                 {
                     this.txbReadCharIndex.Text = "0";
                 }
                 else {
-                    this.txbReadCharIndex.Text = AppContext.CurReadPositon.CurBlockReadCharIndex + "";
+                    this.txbReadCharIndex.Text = AppContext.CurReadPosition.CurBlockReadCharIndex + "";
                 }
 
                 // Set on each show so the menu comes up over the reading window.

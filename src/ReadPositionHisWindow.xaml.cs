@@ -13,7 +13,7 @@ namespace QuietRead
     public partial class ReadPositionHisWindow : Window
     {
         /// <summary>
-        /// Copy of AppContext.ReadPositonList taken when the window loads; later changes to the
+        /// Copy of AppContext.ReadPositionList taken when the window loads; later changes to the
         /// shared list are not shown here.
         /// </summary>
         private List<ReadPositionEntity> list = new List<ReadPositionEntity>();
@@ -23,9 +23,9 @@ namespace QuietRead
         }
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            if (AppContext.ReadPositonList != null)
+            if (AppContext.ReadPositionList != null)
             {
-                list.AddRange(AppContext.ReadPositonList);
+                list.AddRange(AppContext.ReadPositionList);
                 listReadPositionEntity.ItemsSource = list;
             }
         }

@@ -69,20 +69,20 @@ namespace QuietRead.Tests
             int secondPage = TestData.Book.IndexOf("第二章");
 
             Assert.Equal("第一章 出发\n他走出了家门。\n", BookHelper.getCurSentence(2, 20));
-            Assert.Equal(0, AppContext.ReadPositonList[0].CurBlockReadCharIndex);
+            Assert.Equal(0, AppContext.ReadPositionList[0].CurBlockReadCharIndex);
 
             Assert.Equal("第二章 归来\n他回到了家。\n", BookHelper.getNextSentence(2, 20));
-            Assert.Equal(secondPage, AppContext.ReadPositonList[0].CurBlockReadCharIndex);
-            Assert.Equal(TestData.Book.Length, AppContext.ReadPositonList[0].NextBlockReadCharIndex);
+            Assert.Equal(secondPage, AppContext.ReadPositionList[0].CurBlockReadCharIndex);
+            Assert.Equal(TestData.Book.Length, AppContext.ReadPositionList[0].NextBlockReadCharIndex);
 
             // Paging back starts at the line break that ends the line before.
             Assert.Equal("\n他走出了家门。\n", BookHelper.getPreSentence(2, 20));
-            Assert.Equal(TestData.Book.IndexOf("\n他走"), AppContext.ReadPositonList[0].CurBlockReadCharIndex);
-            Assert.Equal(3, AppContext.ReadPositonList.Count);
+            Assert.Equal(TestData.Book.IndexOf("\n他走"), AppContext.ReadPositionList[0].CurBlockReadCharIndex);
+            Assert.Equal(3, AppContext.ReadPositionList.Count);
 
             BookHelper.getNextSentence(2, 20);
             Assert.Equal("全书容量已读完！", BookHelper.getNextSentence(2, 20));
-            Assert.Same(AppContext.CurReadPositon, AppContext.ReadPositonList[0]);
+            Assert.Same(AppContext.CurReadPosition, AppContext.ReadPositionList[0]);
         }
 
         [Fact]
@@ -110,8 +110,8 @@ namespace QuietRead.Tests
             Assert.Equal(file, AppContext.CurBook.RawFilePathName);
             Assert.Equal(2, AppContext.CurBook.BookDirectoryList.Count);
             Assert.Equal(TestData.Book, AppContext.CurBookContent);
-            Assert.Equal(TestData.Book.IndexOf("第二章"), AppContext.CurReadPositon.CurBlockReadCharIndex);
-            Assert.Equal(new[] { TestData.Book.IndexOf("第二章"), 0 }, AppContext.ReadPositonList.Select(p => p.CurBlockReadCharIndex));
+            Assert.Equal(TestData.Book.IndexOf("第二章"), AppContext.CurReadPosition.CurBlockReadCharIndex);
+            Assert.Equal(new[] { TestData.Book.IndexOf("第二章"), 0 }, AppContext.ReadPositionList.Select(p => p.CurBlockReadCharIndex));
             Assert.Equal("第二章 归来\n他回到了家。\n", BookHelper.getCurSentence(2, 20));
         }
 

@@ -28,10 +28,10 @@ namespace QuietRead.Tests
         public static void Reset()
         {
             AppContext.CurBook = null;
-            AppContext.CurReadPositon = null;
+            AppContext.CurReadPosition = null;
             AppContext.CurBookLines = null;
             AppContext.CurBookContent = null;
-            AppContext.ReadPositonList = new System.Collections.Generic.List<ReadPositionEntity>();
+            AppContext.ReadPositionList = new System.Collections.Generic.List<ReadPositionEntity>();
             AppContext.hotKeySetting = null;
             AppContext.contextSetting = null;
         }
