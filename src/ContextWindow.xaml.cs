@@ -247,10 +247,6 @@ namespace QuietRead
             {
                 BookHelper.resetCurPositionContent(readCharIndex);
             }
-            else
-            {
-                return;
-            }
         }
 
         /// <summary>
