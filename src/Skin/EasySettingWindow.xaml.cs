@@ -211,7 +211,7 @@ namespace QuietRead.Skin
                 int width = (int)value;
                 // Each wheel notch reports a Delta of 120, so one notch changes the value by one.
                 // A Delta of -240 subtracts 2.
-                width += e.Delta / 120;
+                width += e.Delta / Mouse.MouseWheelDeltaForOneLine;
                 // A width of zero or less jumps to 5 rather than stopping at 1.
                 if (width <= 0)
                 {
@@ -255,7 +255,7 @@ namespace QuietRead.Skin
                     return;
                 }
                 int height = (int)value;
-                height += e.Delta / 120;
+                height += e.Delta / Mouse.MouseWheelDeltaForOneLine;
                 if (height <= 0)
                 {
                     height = 5;
@@ -296,7 +296,7 @@ namespace QuietRead.Skin
                     return;
                 }
                 int height = (int)value;
-                height += e.Delta / 120;
+                height += e.Delta / Mouse.MouseWheelDeltaForOneLine;
                 if (height <= 0)
                 {
                     // Unlike width and height, the line gap can go down to 0.
