@@ -309,18 +309,18 @@ namespace QuietRead.Skin
         }
 
         /// <summary>
-        /// Fills the window from a style. It writes the clamped opacities back into obj, so a later
+        /// Fills the window from a style. It writes the clamped opacities back into style, so a later
         /// save stores the clamped values.
         /// </summary>
-        public void SetUISkinStyle(EasyStyle obj)
+        public void SetUISkinStyle(EasyStyle style)
         {
-            this.easyStyle = obj;
+            this.easyStyle = style;
             //设置颜色等
-            this.Width = obj.SkinWindowWidth;
-            this.Height = obj.SkinWindowHeight;
-            this.ReadTextBlock.FontSize = obj.ReadTextBlockFontSize;
+            this.Width = style.SkinWindowWidth;
+            this.Height = style.SkinWindowHeight;
+            this.ReadTextBlock.FontSize = style.ReadTextBlockFontSize;
 
-            var winColor = obj.SkinWindowBackgroudColor;
+            var winColor = style.SkinWindowBackgroudColor;
             if (winColor != null)
             {
                 // The colour is applied before the opacity step, which copies its Color from the
@@ -329,27 +329,27 @@ namespace QuietRead.Skin
             }
             // At least 0.01 so the window keeps a barely visible background and can still be
             // found.
-            if (obj.SkinWindowOpaCity < 0.01)
+            if (style.SkinWindowOpaCity < 0.01)
             {
-                obj.SkinWindowOpaCity = 0.01;
+                style.SkinWindowOpaCity = 0.01;
             }
             // Casts Background to SolidColorBrush, so this needs a solid brush already set, from
             // the style or from earlier.
             SolidColorBrush winColorBrush = new SolidColorBrush(((SolidColorBrush)Background).Color);
-            winColorBrush.Opacity = obj.SkinWindowOpaCity;
+            winColorBrush.Opacity = style.SkinWindowOpaCity;
             this.Background = winColorBrush;
 
-            var readTextBlockColor = obj.ReadTextBlockForegroudColor;
+            var readTextBlockColor = style.ReadTextBlockForegroudColor;
             if (readTextBlockColor != null)
             {
                 ReadTextBlock.Foreground = new SolidColorBrush(ColorUtil.From16String(readTextBlockColor));
             }
-            if (obj.ReadTextBlockOpaCity < 0.01)
+            if (style.ReadTextBlockOpaCity < 0.01)
             {
-                obj.ReadTextBlockOpaCity = 0.01;
+                style.ReadTextBlockOpaCity = 0.01;
             }
             SolidColorBrush readTextBlockBrush = new SolidColorBrush(((SolidColorBrush)ReadTextBlock.Foreground).Color);
-            readTextBlockBrush.Opacity = obj.ReadTextBlockOpaCity;
+            readTextBlockBrush.Opacity = style.ReadTextBlockOpaCity;
             ReadTextBlock.Foreground = readTextBlockBrush;
 
             // Integer truncation. Width 300 with 1+1 border gives 298.
@@ -357,15 +357,15 @@ namespace QuietRead.Skin
             visibleHeight = (int)this.Height - (int)(ReadTextBorder.BorderThickness.Top + ReadTextBorder.BorderThickness.Bottom);
 
             //注意行距的设置
-            ReadTextBlock.LineHeight = obj.LineGapHeight + obj.ReadTextBlockFontSize;
+            ReadTextBlock.LineHeight = style.LineGapHeight + style.ReadTextBlockFontSize;
 
-            if (obj.FontName != null && !obj.FontName.isEmpty())
+            if (style.FontName != null && !style.FontName.isEmpty())
             {
                 foreach (FontFamily fontFamily in Fonts.SystemFontFamilies)
                 {
                     // Exact, case-sensitive match on the family source name. An unknown name
                     // leaves the current font.
-                    if (fontFamily.Source.Equals(obj.FontName))
+                    if (fontFamily.Source.Equals(style.FontName))
                     {
                         ReadTextBlock.FontFamily = fontFamily;
                         break;
@@ -376,7 +376,7 @@ namespace QuietRead.Skin
             }
 
             // Compares against the text "true", so null and false both give normal weight.
-            if (obj.IsBold != null && obj.IsBold.ToString().ToLower().Equals("true"))
+            if (style.IsBold != null && style.IsBold.ToString().ToLower().Equals("true"))
             {
                 ReadTextBlock.FontWeight = FontWeights.Bold;
             }
@@ -385,7 +385,7 @@ namespace QuietRead.Skin
                 ReadTextBlock.FontWeight = FontWeights.Normal;
             }
 
-            if (obj.IsItalic != null && obj.IsItalic.ToString().ToLower().Equals("true"))
+            if (style.IsItalic != null && style.IsItalic.ToString().ToLower().Equals("true"))
             {
                 ReadTextBlock.FontStyle = FontStyles.Italic;
             }
