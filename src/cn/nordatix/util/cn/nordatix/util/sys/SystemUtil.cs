@@ -240,12 +240,7 @@ namespace cn.nordatix.util.cn.nordatix.util.sys
             // example, empty board and CPU IDs still give the fixed middle text alone.
             string motherBoardID = GetMotherBoardID();
             string cpuID = GetCpuID();
-            string str = motherBoardID;
-            string str1 = (str == null ? "" : str);
-            string str2 = "6X";
-            string str3 = cpuID;
-            string str4 = (str3 == null ? "" : str3);
-            return string.Concat(str1, str2, str4);
+            return string.Concat(motherBoardID == null ? "" : motherBoardID, "6X", cpuID == null ? "" : cpuID);
         }
     }
 }
