@@ -139,12 +139,12 @@ namespace QuietRead
             int commonDirIndex = 0, tempVal = 0;
             // The strict greater-than keeps the earlier marker when counts tie. If nothing
             // matched, index 0 ("第") is chosen.
-            for ( int i1 = 0 ; i1 < tempCounts.Length ; i1++ )
+            for ( int i = 0 ; i < tempCounts.Length ; i++ )
             {
-                if ( tempCounts[i1] > tempVal )
+                if ( tempCounts[i] > tempVal )
                 {
-                    commonDirIndex = i1;
-                    tempVal = tempCounts[i1];
+                    commonDirIndex = i;
+                    tempVal = tempCounts[i];
                 }
             }
 
@@ -169,9 +169,9 @@ namespace QuietRead
                 var lastItem = targetBookDirectoryList[0];
                 // Each chapter ends on the line before the next chapter begins. The last chapter's
                 // EndLineIndex is never assigned here.
-                for ( int i2 = 1 ; i2 < directoryCount ; ++i2 )
+                for ( int i = 1 ; i < directoryCount ; ++i )
                 {
-                    var currentItem = targetBookDirectoryList[i2];
+                    var currentItem = targetBookDirectoryList[i];
                     lastItem.EndLineIndex = currentItem.BeginLineIndex - 1;
                     lastItem = currentItem;
                 }
@@ -355,26 +355,26 @@ namespace QuietRead
         private static int calLinesByContent( int lineCount, int rowWordCount, string content )
         {
             // Counts display rows using the same wrapping rules as getSentenceFromCharIndex.
-            int readReadCharIndex = 0;
+            int readCharIndex = 0;
             int realLineCount = 0;
 
             for ( int i = 0 ; i < lineCount ; ++i )
             {
                 //当前已到最后一个字符串
-                if ( readReadCharIndex >= content.Length )
+                if ( readCharIndex >= content.Length )
                 {
-                    readReadCharIndex = content.Length;
+                    readCharIndex = content.Length;
                     realLineCount++;
                     break;
                 }
 
                 //记录当前行索引，用于计算每小行字数
-                int tempLineCharIndex = readReadCharIndex;
-                for ( ; readReadCharIndex < content.Length ; readReadCharIndex++ )
+                int tempLineCharIndex = readCharIndex;
+                for ( ; readCharIndex < content.Length ; readCharIndex++ )
                 {
-                    if ( content[readReadCharIndex] == '\n' )
+                    if ( content[readCharIndex] == '\n' )
                     {
-                        readReadCharIndex++;
+                        readCharIndex++;
                         realLineCount++;
                         break;
                     }
@@ -382,9 +382,9 @@ namespace QuietRead
                     // A row breaks after rowWordCount + 1 characters, because the character at the
                     // offset equal to rowWordCount is consumed before breaking. With rowWordCount
                     // 10, one row takes 11 characters.
-                    if ( (readReadCharIndex - tempLineCharIndex) == rowWordCount )
+                    if ( (readCharIndex - tempLineCharIndex) == rowWordCount )
                     {
-                        readReadCharIndex++;
+                        readCharIndex++;
                         realLineCount++;
                         break;
                     }
