@@ -1,5 +1,3 @@
-using QuietRead.Entity;
-
 namespace QuietRead.Entity
 {
     public class ReadPositionEntity

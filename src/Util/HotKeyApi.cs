@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Windows.Input;
 
@@ -107,7 +108,7 @@ namespace QuietRead.Util
         /// </summary>
         /// <param name="hWnd"></param>
         /// <param name="hotKeySetting"></param>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void RegisterNewHotKey(IntPtr hWnd, HotKeySetting hotKeySetting)
         {
             // 唤出
@@ -139,7 +140,7 @@ namespace QuietRead.Util
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool RegisterNewHotKey(IntPtr hWnd, HotKeyModel hotKeyModel)
         {
             // 获取HotkeyModel 的 字符串表示
@@ -167,7 +168,7 @@ namespace QuietRead.Util
             return RegisterNewHotKey(hWnd, hotKeyModel.HotKeyID, hotKeyModel);
         }        
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool RegisterNewHotKey(IntPtr hWnd, int id, HotKeyModel hotKeyModel)
         {
             // Flags are OR-ed together, so Ctrl+Alt with F1 gives modifiers 3 and key 0x70.
